@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Skup.Models
+{
+
+    public interface ILiabilityRepository
+    {
+        IEnumerable<Liability> GetForClient(long clientId);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Skup.Prints
+{
+    public interface IPrinter<T>
+    {
+        void Print(T printModel);
+    }
+}

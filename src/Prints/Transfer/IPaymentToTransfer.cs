@@ -1,0 +1,7 @@
+namespace Skup.Prints.Transfer
+{
+    public interface IPaymentToTransfer
+    {
+        TransferModel Convert(long paymentId);
+    }
+}
