@@ -25,8 +25,14 @@ namespace Skup.ViewModels {
         /// </summary>
         private readonly IContainer container;
 
-        public ViewModelLocator() {
-            container = ConfigureIoC();
+        public ViewModelLocator() : this(new DispatcherService()) {
+        }
+
+        /// <summary>
+        /// Tests hand in a dispatcher of their own, since the WPF dispatcher does not run there.
+        /// </summary>
+        internal ViewModelLocator(IDispatcherService dispatcherService) {
+            container = ConfigureIoC(dispatcherService);
             // Resolving here builds the main view model's graph at once and opens the dashboard,
             // so the first screen exists as soon as the resource is created.
             MainWindow = container.Resolve<MainWindowViewModel>();
@@ -34,7 +40,7 @@ namespace Skup.ViewModels {
 
         public MainWindowViewModel MainWindow { get; private set; }
 
-        private static IContainer ConfigureIoC() {
+        private static IContainer ConfigureIoC(IDispatcherService dispatcherService) {
             var builder = new ContainerBuilder();
             RegisterRepositories(builder);
             RegisterViewModels(builder);
@@ -53,7 +59,7 @@ namespace Skup.ViewModels {
             // These must be single instances. MainWindowViewModel listens to the runner's and
             // navigation service's events, so every view model has to use those same objects for
             // Content and IsBusy to update.
-            builder.RegisterType<DispatcherService>().As<IDispatcherService>().SingleInstance();
+            builder.RegisterInstance(dispatcherService).As<IDispatcherService>();
             builder.RegisterType<BackgroundRunner>().As<IBackgroundRunner>().SingleInstance();
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
 

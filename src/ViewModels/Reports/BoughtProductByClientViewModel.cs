@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using Skup.Prints;
 using Skup.Prints.ProductsBoughtByClient;
 using Skup.ViewModels.BackgroundJob;
-using Skup.ViewModels.Common;
 using Skup.ViewModels.Contractors;
 using Skup.ViewModels.Navigation;
 using System.Collections.Generic;
@@ -55,7 +54,7 @@ namespace Skup.ViewModels.Reports
 
             // Fetch contractors
             backgroundRunner
-                .Run(() => clientRepository.GetAll())
+                .Run(() => clientRepository.GetAll(false))
                 .Done(o =>
                 {
                     // Map from Client to ContractorPreview
