@@ -112,44 +112,87 @@ namespace Skup.Tests
         }
 
         /// <summary>
+        /// Runs a command that asks for confirmation and answers the EnsureDialog.
+        /// </summary>
+        public void Confirm(System.Windows.Input.ICommand command, bool yes)
+        {
+            Do(command);
+            var dialog = Screen<EnsureDialog>();
+            Do(yes ? dialog.YesCommand : dialog.NoCommand);
+        }
+
+        /// <summary>
+        /// From the dashboard, adds a visible product and comes back.
+        /// </summary>
+        public void AddProduct(string name, decimal price, decimal vatPercent)
+        {
+            Do(Screen<DashboardViewModel>().Products);
+            Do(Screen<ProductsViewModel>().Add);
+            var product = Screen<ProductDialogViewModel>();
+            product.Name = name;
+            product.Price = price;
+            product.VatRate = vatPercent;
+            // A new Product is not Visible, so the dialog starts with Hidden ticked.
+            product.Hidden = false;
+            Do(product.Save);
+            Do(Screen<ProductsViewModel>().Back);
+        }
+
+        /// <summary>
+        /// From the dashboard, opens the contractors and adds these.
+        /// </summary>
+        public ContractorsViewModel AddContractors(params string[] names)
+        {
+            Do(Screen<DashboardViewModel>().Contractors);
+            foreach (string name in names)
+            {
+                Do(Screen<ContractorsViewModel>().Add);
+                var contractor = Screen<ContractorDialogViewModel>();
+                contractor.Name = name;
+                contractor.Address = "Sadowa 1, Grójec";
+                contractor.AccountNo = "99 8888 7777 6666 5555 4444 3333";
+                Do(contractor.Save);
+            }
+            return Screen<ContractorsViewModel>();
+        }
+
+        public ContractorDetailsViewModel Details(ContractorsViewModel contractors, string name)
+        {
+            Do(contractors.Contractors.Single(c => c.Preview.Name == name).Details);
+            return Screen<ContractorDetailsViewModel>();
+        }
+
+        /// <summary>
+        /// A deal on that date, with these amounts of the offered products in order.
+        /// </summary>
+        public void Buy(ContractorDetailsViewModel details, DateTime date, params decimal[] amounts)
+        {
+            Do(details.Purchase);
+            var deal = Screen<DealViewModel>();
+            deal.Date = date;
+            var positions = deal.Positions.ToList();
+            for (int i = 0; i < amounts.Length; i++)
+            {
+                positions[i].Amount = amounts[i];
+            }
+            Do(deal.Save);
+        }
+
+        /// <summary>
         /// From the dashboard: the company's details, a product, a contractor with a deal for 100 of
         /// it and a payment of all of it (RR/1). The contractor's details screen stays open.
         /// </summary>
         public ContractorDetailsViewModel ContractorWithPayment()
         {
-            var dashboard = Screen<DashboardViewModel>();
-            Do(dashboard.Seller);
+            Do(Screen<DashboardViewModel>().Seller);
             var buyer = Screen<BuyerViewModel>();
             buyer.Name = "Skup Owoców Sp. z o.o.";
             buyer.AccountNumber = "11 2222 3333 4444 5555 6666 7777";
             Do(buyer.Save);
             Do(buyer.Back);
-
-            Do(dashboard.Products);
-            var products = Screen<ProductsViewModel>();
-            Do(products.Add);
-            var product = Screen<ProductDialogViewModel>();
-            product.Name = "Jabłka";
-            product.Price = 2.5m;
-            product.VatRate = 7;
-            // A new Product is not Visible, so the dialog starts with Hidden ticked.
-            product.Hidden = false;
-            Do(product.Save);
-            Do(Screen<ProductsViewModel>().Back);
-
-            Do(dashboard.Contractors);
-            Do(Screen<ContractorsViewModel>().Add);
-            var contractor = Screen<ContractorDialogViewModel>();
-            contractor.Name = "Jan Kowalski";
-            contractor.Address = "Sadowa 1, Grójec";
-            contractor.AccountNo = "99 8888 7777 6666 5555 4444 3333";
-            Do(contractor.Save);
-            Do(Screen<ContractorsViewModel>().Contractors.Single().Details);
-
-            var details = Screen<ContractorDetailsViewModel>();
-            Do(details.Purchase);
-            Screen<DealViewModel>().Positions.Single().Amount = 100;
-            Do(Screen<DealViewModel>().Save);
+            AddProduct("Jabłka", 2.5m, 7);
+            var details = Details(AddContractors("Jan Kowalski"), "Jan Kowalski");
+            Buy(details, DateTime.Today, 100);
             Do(details.NewPayment);
             var payment = Screen<PaymentDialogViewModel>();
             payment.Number = "RR/1";

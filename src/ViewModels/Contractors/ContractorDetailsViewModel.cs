@@ -157,6 +157,7 @@ namespace Skup.ViewModels.Contractors
                     DeletePayment.RaiseCanExecuteChanged();
                     PrintPaymentOriginal.RaiseCanExecuteChanged();
                     PrintPaymentCopy.RaiseCanExecuteChanged();
+                    PrintTransfer.RaiseCanExecuteChanged();
                 }
             }
         }

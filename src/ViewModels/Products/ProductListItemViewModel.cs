@@ -93,6 +93,7 @@ namespace Skup.ViewModels.Products
             viewModel.Price = product.Price;
             // Example: stored 0.08 shows as 8.
             viewModel.VatRate = product.VatRate * 100m;
+            viewModel.Hidden = !product.Visible;
         }
 
         /// <summary>
