@@ -25,7 +25,6 @@ namespace Skup.Tests
     {
         readonly BlockingCollection<Action> completions = new BlockingCollection<Action>();
         static readonly string bin = Path.Combine(Path.GetTempPath(), "skup-tests", "bin");
-        readonly string folder;
 
         static TestProgram()
         {
@@ -38,9 +37,7 @@ namespace Skup.Tests
 
         public TestProgram()
         {
-            folder = Path.Combine(Path.GetTempPath(), "skup-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
+            NewDatabaseFolder();
             // EF runs an initializer once per connection string in a process; each test's file is new.
             using (var gateway = new Datagateway())
             {
@@ -50,6 +47,16 @@ namespace Skup.Tests
         }
 
         public ViewModelLocator Locator { get; private set; }
+
+        /// <summary>
+        /// Points the connection string's |DataDirectory| at a new, empty folder.
+        /// </summary>
+        public static void NewDatabaseFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "skup-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
+        }
 
         public void BeginInvoke(Action action)
         {
