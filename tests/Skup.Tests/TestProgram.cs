@@ -32,6 +32,7 @@ namespace Skup.Tests
             string xdgOpen = Path.Combine(bin, "xdg-open");
             File.WriteAllText(xdgOpen, "#!/bin/sh\necho \"$1\" >> \"$(dirname \"$0\")/opened.txt\"\n");
             Process.Start("chmod", "+x " + xdgOpen).WaitForExit();
+            File.Delete(Path.Combine(bin, "opened.txt"));
             Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
