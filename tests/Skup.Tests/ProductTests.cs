@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Skup.ViewModels;
 using Skup.ViewModels.Contractors;
@@ -39,8 +40,13 @@ namespace Skup.Tests
                 Assert.Equal(8, edit.VatRate);
                 Assert.False(edit.Hidden);
                 edit.Hidden = true;
+                edit.Price = 5;
+                var changed = new List<string>();
+                products.Products.First().PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
                 program.Do(edit.Save);
                 Assert.True(products.Products.First().Hidden);
+                Assert.Contains("Price", changed);
+                Assert.Contains("Hidden", changed);
                 program.Do(products.Back);
 
                 var details = program.Details(program.AddContractors("Jan Kowalski"), "Jan Kowalski");

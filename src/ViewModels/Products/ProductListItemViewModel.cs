@@ -68,9 +68,35 @@ namespace Skup.ViewModels.Products
             }
         }
 
-        public decimal Price { get; set; }
-        public decimal VatRate { get; set; }
-        public bool Hidden { get; set; }
+        private decimal price;
+        public decimal Price
+        {
+            get { return price; }
+            set
+            {
+                Set(() => Price, ref price, value);
+            }
+        }
+
+        private decimal vatRate;
+        public decimal VatRate
+        {
+            get { return vatRate; }
+            set
+            {
+                Set(() => VatRate, ref vatRate, value);
+            }
+        }
+
+        private bool hidden;
+        public bool Hidden
+        {
+            get { return hidden; }
+            set
+            {
+                Set(() => Hidden, ref hidden, value);
+            }
+        }
 
         public ICommand Edit { get; private set; }
 
