@@ -1,12 +1,36 @@
+using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Skup.Helpers;
+using Skup.ViewModels.BackgroundJob;
 using Skup.ViewModels.Navigation;
 using Xunit;
 
 namespace Skup.Tests
 {
-    public class NavigationTests
+    public class NavigationTests : IDispatcherService
     {
+        readonly BlockingCollection<Action> completions = new BlockingCollection<Action>();
+
+        public void BeginInvoke(Action action)
+        {
+            completions.Add(action);
+        }
+
+        [Fact]
+        public void AFailingBackgroundJobFailsItsPromiseAndEndsTheBusyState()
+        {
+            var runner = new BackgroundRunner(this);
+            var outcomes = new List<string>();
+            runner.BusinessChanged += (sender, args) => outcomes.Add("busy " + runner.IsBusy);
+            runner.Run(() => { throw new InvalidOperationException(); }).Failed(() => outcomes.Add("failed"));
+
+            Action completion;
+            Assert.True(completions.TryTake(out completion, 20000), "The failed job never came back.");
+            completion();
+            Assert.Equal(new[] { "busy True", "busy False", "failed" }, outcomes);
+        }
+
         [Fact]
         public void APromiseRunsItsCallbacksForItsOutcomeOnlyAndAtOnceWhenAddedLater()
         {

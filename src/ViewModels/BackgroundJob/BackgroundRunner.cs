@@ -48,16 +48,30 @@ namespace Skup.ViewModels.BackgroundJob
             var promise = new PromiseSource<T>();
             Task.Factory.StartNew(() =>
             {
-                var r = action();
-                dispatcherService.BeginInvoke(() =>
+                // A job that throws still counts down and fails its promise. Its task stays
+                // faulted, so the error still reaches UnobservedTaskException.
+                var r = default(T);
+                var failed = true;
+                try
                 {
-                    // The count drops before promise.Done, so Done handlers already see the
-                    // updated IsBusy.
-                    businessRate--;
-                    if (businessRate == 0)
-                        OnBusinessChanged();
-                    promise.Done(r);
-                });
+                    r = action();
+                    failed = false;
+                }
+                finally
+                {
+                    dispatcherService.BeginInvoke(() =>
+                    {
+                        // The count drops before promise.Done, so Done handlers already see the
+                        // updated IsBusy.
+                        businessRate--;
+                        if (businessRate == 0)
+                            OnBusinessChanged();
+                        if (failed)
+                            promise.Failed();
+                        else
+                            promise.Done(r);
+                    });
+                }
             });
             return promise.Promise;
         }
