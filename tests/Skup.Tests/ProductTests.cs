@@ -24,6 +24,11 @@ namespace Skup.Tests
                 Assert.Equal("Pole jest wymagane.", dialog["Name"]);
                 dialog.Price = -1;
                 Assert.Equal("Cena musi być większa od 0", dialog["Price"]);
+                dialog.Name = "Wiśnie";
+                dialog.Price = 4;
+                dialog.VatRate = 123;
+                program.Do(dialog.Save);
+                Assert.Same(dialog, program.Screen<ProductDialogViewModel>());
                 program.Do(dialog.Cancel);
                 program.Do(program.Screen<ProductsViewModel>().Back);
 

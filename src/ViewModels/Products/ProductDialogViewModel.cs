@@ -100,9 +100,9 @@ namespace Skup.ViewModels.Products
         {
             get
             {
-                // Only Name and Price make up Error, so VatRate is not checked by SaveAction. With
-                // both valid this is "\r\n", which IsNullOrWhiteSpace counts as no error.
-                string[] toErrors = { this["Name"], this["Price"] };
+                // With all three valid this is "\r\n\r\n", which IsNullOrWhiteSpace counts as no
+                // error.
+                string[] toErrors = { this["Name"], this["Price"], this["VatRate"] };
                 return string.Join("\r\n", toErrors);
             }
         }
