@@ -23,6 +23,12 @@ namespace Skup.Tests
 
                 contractors.FilterText = "kow";
                 Assert.Equal("Jan Kowalski", contractors.Contractors.Single().Preview.Name);
+                program.Do(contractors.Back);
+                // Typed before the list has loaded, the filter applies once it has.
+                program.Screen<DashboardViewModel>().Contractors.Execute(null);
+                contractors = Assert.IsType<ContractorsViewModel>(program.Locator.MainWindow.Content);
+                contractors.FilterText = "kow";
+                Assert.Equal("Jan Kowalski", program.Screen<ContractorsViewModel>().Contractors.Single().Preview.Name);
                 contractors.FilterText = "";
 
                 program.Confirm(program.Details(contractors, "Anna Nowak").Delete, true);

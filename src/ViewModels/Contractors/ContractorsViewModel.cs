@@ -69,8 +69,8 @@ namespace Skup.ViewModels.Contractors
             Back = new RelayCommand(BackAction);
             DetailSelected = new RelayCommand(DetailSelectedAction);
             messenger.Register<ContractorDeletedMessage>(this, OnContractorDeleted);
-            // The first load runs in the background. RefreshFiltered reads allContractors, so it
-            // needs this load to have completed.
+            // The first load runs in the background. Until it completes, RefreshFiltered does nothing,
+            // and the load then filters by what was typed.
             Refresh();
         }
 
@@ -152,6 +152,7 @@ namespace Skup.ViewModels.Contractors
 
         private void RefreshFiltered()
         {
+            if (allContractors == null) return;
             var filter = FilterText ?? string.Empty;
             // This is a deferred query, evaluated again on each enumeration. An item matches when
             // any space-separated word of Name contains the filter ignoring case, e.g. "kow"
