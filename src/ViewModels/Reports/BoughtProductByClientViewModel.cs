@@ -57,8 +57,9 @@ namespace Skup.ViewModels.Reports
                 .Run(() => clientRepository.GetAll(false))
                 .Done(o =>
                 {
-                    // Map from Client to ContractorPreview
-                    this.Contractors = o.Select(MapContractor);
+                    // Map from Client to ContractorPreview, once, so the preselected contractor is
+                    // one of the items the view shows.
+                    this.Contractors = o.Select(MapContractor).ToList();
                     // Preselects the first contractor. With no contractors this is null and
                     // Refresh does nothing.
                     SelectedContractor = this.Contractors.FirstOrDefault();
