@@ -53,6 +53,7 @@ namespace Skup.ViewModels.Contractors
         private IEnumerable<ContractorListItem> allContractors;
         private bool showDeleted;
         private ContractorListItem selectedContractor;
+        private int loads;
 
         public ContractorsViewModel(INavigationService navigationService, Func<Client, ContractorListItem> listItemFactory, 
             Func<Client, ContractorDialogViewModel> dialogFactory, IClientRepository clientRepository, 
@@ -139,10 +140,13 @@ namespace Skup.ViewModels.Contractors
         private void Refresh()
         {
             // With BackgroundRunner, the fetch runs on a pool thread and Done runs through the
-            // dispatcher. The list fields are therefore set on the UI side.
+            // dispatcher. The list fields are therefore set on the UI side, by the newest load
+            // only, so an older one that finishes later does not overwrite it.
+            var load = ++loads;
             backgroundRunner.Run(() => clientRepository.GetAll(showDeleted))
                 .Done(clients =>
                 {
+                    if (load != loads) return;
                     // Materialized once, so listItemFactory is not called again each time the list
                     // is enumerated.
                     allContractors = clients.Select(c => listItemFactory(c)).ToList();
