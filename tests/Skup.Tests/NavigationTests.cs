@@ -12,7 +12,7 @@ namespace Skup.Tests
     {
         readonly BlockingCollection<Action> completions = new BlockingCollection<Action>();
 
-        public void BeginInvoke(Action action)
+        void IDispatcherService.BeginInvoke(Action action)
         {
             completions.Add(action);
         }
