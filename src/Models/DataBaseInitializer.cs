@@ -19,7 +19,7 @@ namespace Skup.Models
             {
                 // IF NOT EXISTS lets this run on every start and leaves an existing table as it
                 // is. Changes to an existing table therefore belong in an upgrade step, not here.
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS Products (
                       Id integer not null primary key autoincrement,
                       Name varchar(200) not null,
@@ -27,7 +27,7 @@ namespace Skup.Models
                       Visible integer not null default 1, 
                       Code varchar(50) not null default '', 
                       VatRate decimal (4,2) not null default 0);");
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS ""Clients"" (
                       Id integer not null  primary key autoincrement,
                       Name varchar(100) not null,
@@ -37,7 +37,7 @@ namespace Skup.Models
                       Address varchar(200) not null,
                       AccountNo varchar(50) not null
                     ); ");
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS Deals (
                       Id integer not null primary key autoincrement,
                       Date Date not null,
@@ -47,7 +47,7 @@ namespace Skup.Models
                 // DEFERRABLE INITIALLY DEFERRED postpones the key check to commit time, so a
                 // position may be written before its deal within one transaction. This applies
                 // only when SQLite foreign key enforcement is on.
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS ""DealPositions"" (
                       Id integer primary key autoincrement,
                       DealId INTEGER NOT NULL,
@@ -64,7 +64,7 @@ namespace Skup.Models
                 // Created without PromotionFound, PaymentValue and Payday. Those come from
                 // upgrades 2 and 3, which a new database also runs, because its Versions table
                 // starts empty.
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS Payments (
 				      Id INTEGER NOT NULL primary key autoincrement,
 				      ClientId integer not null,
@@ -72,7 +72,7 @@ namespace Skup.Models
 				      Date Datetime not null,
 				      constraint FK_Payment_Client FOREIGN KEY (ClientId) references Clients(Id)
 				    );");
-                ExecuteParameterlessComand(conn,
+                ExecuteParameterlessCommand(conn,
                     @"CREATE TABLE IF NOT EXISTS PaymentPositions(
 				      Id INTEGER not null primary key autoincrement,
 				      PaymentId integer not null,
@@ -85,8 +85,8 @@ namespace Skup.Models
 				      constraint FK_PaymentPosition_Payment FOREIGN KEY (PaymentId) references Payments(Id),
 				      constraint FK_PaymentPosition_DealPosition foreign key (DealPositionId) references DealPositions(Id)
 				    );");
-                ExecuteParameterlessComand(conn, @"CREATE INDEX IF NOT EXISTS IX_CLIENTS_NAME ON ""Clients"" (Name) ");
-                ExecuteParameterlessComand(conn, @"create table if not exists Versions(VersionId int)");
+                ExecuteParameterlessCommand(conn, @"CREATE INDEX IF NOT EXISTS IX_CLIENTS_NAME ON ""Clients"" (Name) ");
+                ExecuteParameterlessCommand(conn, @"create table if not exists Versions(VersionId int)");
                 using (DbCommand dbCommand = conn.CreateCommand())
                 {
                     dbCommand.CommandText = "select ifnull(max(VersionId),0) from Versions";
@@ -135,14 +135,14 @@ namespace Skup.Models
         /// </summary>
         void Version2(IDbConnection connection)
         {
-            ExecuteParameterlessComand(connection, "alter table payments add column PromotionFound decimal(18,2) default 0");
-            ExecuteParameterlessComand(connection, @"
+            ExecuteParameterlessCommand(connection, "alter table payments add column PromotionFound decimal(18,2) default 0");
+            ExecuteParameterlessCommand(connection, @"
                 update Payments
                 set  PromotionFound = (select round(sum(pp.nettvalue) * 0.001)
 	                from paymentPositions pp
 	                where pp.PaymentId = Payments.Id)");
-            ExecuteParameterlessComand(connection, "alter table payments add column PaymentValue decimal(18,2) default 0");
-            ExecuteParameterlessComand(connection, @"
+            ExecuteParameterlessCommand(connection, "alter table payments add column PaymentValue decimal(18,2) default 0");
+            ExecuteParameterlessCommand(connection, @"
                 update Payments
                 set  PaymentValue = (select sum(pp.grossvalue)
 	                from paymentPositions pp
@@ -156,8 +156,8 @@ namespace Skup.Models
         /// </summary>
         void Version3(IDbConnection connection)
         {
-            ExecuteParameterlessComand(connection, @"alter table payments add column payday varchar(30) default ''");
-            ExecuteParameterlessComand(connection, @"update payments set payday = '14 dni'");
+            ExecuteParameterlessCommand(connection, @"alter table payments add column payday varchar(30) default ''");
+            ExecuteParameterlessCommand(connection, @"update payments set payday = '14 dni'");
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Skup.Models
         /// </summary>
         void Version4(IDbConnection connection)
         {
-            ExecuteParameterlessComand(connection, @"alter table CLients add column isDeleted bit default 0");
+            ExecuteParameterlessCommand(connection, @"alter table CLients add column isDeleted bit default 0");
         }
 
         static void InsertVersion(IDbConnection connection, int version)
@@ -182,7 +182,7 @@ namespace Skup.Models
         /// <summary>
         /// Runs one statement and discards any result.
         /// </summary>
-        static void ExecuteParameterlessComand(IDbConnection connection, string command)
+        static void ExecuteParameterlessCommand(IDbConnection connection, string command)
         {
             using (IDbCommand dbCommand = connection.CreateCommand())
             {

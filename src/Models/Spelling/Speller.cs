@@ -25,7 +25,7 @@ namespace Skup.Models.Spelling
                 }
                 else
                 {
-                    result.Append(LessThanTousandToSaid(millionsCount));
+                    result.Append(LessThanThousandToSaid(millionsCount));
 
                     // Polish plural rule: 10–19 take "milionów", last digit 2–4 takes "miliony",
                     // everything else takes "milionów". For example, 22 → miliony, 15 → milionów,
@@ -61,7 +61,7 @@ namespace Skup.Models.Spelling
                 }
                 else if (thousands > 0)
                 {
-                    result.Append(LessThanTousandToSaid(thousands));
+                    result.Append(LessThanThousandToSaid(thousands));
 
                     // Same plural rule as for millions: 12 → tysięcy, 23 → tysiące, 25 → tysięcy.
                     var secondDigit = thousands % 100 / 10;
@@ -86,12 +86,12 @@ namespace Skup.Models.Spelling
             // The units group is always written, but 0 yields an empty string, so 0.50 becomes
             // just "50/100" and 1000000 becomes "milion 0/100".
             var hundreds = (int)amount % 1000;
-            result.Append(LessThanTousandToSaid(hundreds));
+            result.Append(LessThanThousandToSaid(hundreds));
 
             // The fraction is truncated to two digits, not rounded: 10.999 → 99. It has no leading
             // zero, so 3.05 ends in "5/100".
-            var reminder = (int)(Decimal.Remainder(amount, Decimal.One) * 100);
-            result.AppendFormat("{0}/100",reminder);
+            var remainder = (int)(Decimal.Remainder(amount, Decimal.One) * 100);
+            result.AppendFormat("{0}/100",remainder);
 
             return result.ToString();
         }
@@ -100,7 +100,7 @@ namespace Skup.Models.Spelling
         /// Spells 0–999 as words, each followed by a space. 0 gives an empty string. Callers pass
         /// one three-digit group at a time.
         /// </summary>
-        private string LessThanTousandToSaid(int amount)
+        private string LessThanThousandToSaid(int amount)
         {
             StringBuilder result = new StringBuilder();
 

@@ -32,7 +32,7 @@ namespace Skup.ViewModels.Contractors
         private readonly IPaymentToTransfer paymentToTransfer;
         private readonly IBackgroundRunner backgroundRunner;
         private readonly Func<Client, ContractorDialogViewModel> dialogFactory;
-        private readonly IMessenger messanger;
+        private readonly IMessenger messenger;
         private readonly long id;
 
         private IEnumerable<DealListItem> deals;
@@ -84,7 +84,7 @@ namespace Skup.ViewModels.Contractors
             IBackgroundRunner backgroundRunner,
             // In that way we are injecting a function which we can call with 1 argument.
             Func<Client, ContractorDialogViewModel> dialogFactory,
-            IMessenger messanger)
+            IMessenger messenger)
         {
             this.clientRepository = clientRepository;
             this.navigationService = navigationService;
@@ -98,7 +98,7 @@ namespace Skup.ViewModels.Contractors
             this.paymentToTransfer = paymentToTransfer;
             this.backgroundRunner = backgroundRunner;
             this.dialogFactory = dialogFactory;
-            this.messanger = messanger;
+            this.messenger = messenger;
 
             Edit = new RelayCommand(EditAction);
             Purchase = new RelayCommand(PurchaseAction);
@@ -249,7 +249,7 @@ namespace Skup.ViewModels.Contractors
             // The supplier is deleted before the message is sent, so receivers already see it
             // gone. The screen is left with false, so no Done callback of the opener runs.
             clientRepository.Delete(id);
-            messanger.Send(new ContractorDeletedMessage());
+            messenger.Send(new ContractorDeletedMessage());
             navigationService.GoBack(false);
         }
 

@@ -124,7 +124,7 @@ namespace Skup.ViewModels.Contractors
                 .Done(() => ContractorSaving(contractor));
         }
 
-        private void OnContractorDeleted(ContractorDeletedMessage mnessage)
+        private void OnContractorDeleted(ContractorDeletedMessage message)
         {
             Refresh();
         }

@@ -111,7 +111,7 @@ namespace Skup.ViewModels.Products
             Mapper.Map(product, viewModel);
             // The handler runs only when the dialog is saved; Cancel leaves the product and this
             // row unchanged.
-            navigationService.Open(viewModel).Done(() => ProductCompletionHanlder(viewModel));
+            navigationService.Open(viewModel).Done(() => ProductCompletionHandler(viewModel));
         }
 
         private static void CompleteMap(Product product, ProductListItemViewModel viewModel)
@@ -126,7 +126,7 @@ namespace Skup.ViewModels.Products
         /// Writes the edited product, then maps it back into this row so the list shows the new
         /// values without a reload.
         /// </summary>
-        private void ProductCompletionHanlder(ProductDialogViewModel viewModel)
+        private void ProductCompletionHandler(ProductDialogViewModel viewModel)
         {
             var product = viewModel.GetProduct();
             repository.Update(product);

@@ -22,21 +22,21 @@ namespace Skup.ViewModels.Reports {
         private readonly IBackgroundRunner backgroundRunner;
         private readonly IReportSource reportSource;
         private readonly IPrinter<ReportModel> printer;
-        private readonly Func<ContractorPreviewViewModel> contactorFactory;
+        private readonly Func<ContractorPreviewViewModel> contractorFactory;
 
         private ReportModel report;
         private DateTime dateFrom;
         private DateTime dateTo;
 
         public BoughtProductsViewModel(IBoughtProductsRepository boughtProductsRepository, IClientRepository clientRepository, INavigationService navigationService, 
-            IBackgroundRunner backgroundRunner, IReportSource reportSource, IPrinter<ReportModel> printer, Func<ContractorPreviewViewModel> contactorFactory) {
+            IBackgroundRunner backgroundRunner, IReportSource reportSource, IPrinter<ReportModel> printer, Func<ContractorPreviewViewModel> contractorFactory) {
             this.boughtProductsRepository = boughtProductsRepository;
             this.clientRepository = clientRepository;
             this.navigationService = navigationService;
             this.backgroundRunner = backgroundRunner;
             this.reportSource = reportSource;
             this.printer = printer;
-            this.contactorFactory = contactorFactory;
+            this.contractorFactory = contractorFactory;
 
             // Both dates start at default(DateTime), so DateFrom's setter first moves DateTo to
             // the same day. DateTo is then set to today, giving a seven-day range.
@@ -97,7 +97,7 @@ namespace Skup.ViewModels.Reports {
         }
 
         private ContractorPreviewViewModel CreatePreview(Client client) {
-            var vm = contactorFactory();
+            var vm = contractorFactory();
             vm.Reload(client);
             return vm;
         }
