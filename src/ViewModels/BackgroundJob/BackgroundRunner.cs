@@ -19,13 +19,13 @@ namespace Skup.ViewModels.BackgroundJob
         /// Incremented on the thread that calls Run and decremented on the dispatcher. The count
         /// stays consistent only when Run is called from the dispatcher thread.
         /// </summary>
-        private int businessRate;
+        private int runningJobs;
 
         #region Implementation of IBackgroundRunner
 
         public bool IsBusy
         {
-            get { return businessRate > 0; }
+            get { return runningJobs > 0; }
         }
 
         public event EventHandler BusinessChanged;
@@ -42,8 +42,8 @@ namespace Skup.ViewModels.BackgroundJob
         public IPromise<T> Run<T>(Func<T> action)
         {
             // BusinessChanged fires only on the 0→1 and 1→0 transitions, not once per job.
-            businessRate++;
-            if (businessRate == 1)
+            runningJobs++;
+            if (runningJobs == 1)
                 OnBusinessChanged();
             var promise = new PromiseSource<T>();
             Task.Factory.StartNew(() =>
@@ -63,8 +63,8 @@ namespace Skup.ViewModels.BackgroundJob
                     {
                         // The count drops before promise.Done, so Done handlers already see the
                         // updated IsBusy.
-                        businessRate--;
-                        if (businessRate == 0)
+                        runningJobs--;
+                        if (runningJobs == 0)
                             OnBusinessChanged();
                         if (failed)
                             promise.Failed();
