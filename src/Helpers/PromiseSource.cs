@@ -97,7 +97,6 @@ namespace Skup.Helpers
                 return Done(o =>
                 {
                     action();
-                    return;
                 });
             }
 
