@@ -102,8 +102,8 @@ namespace Skup.ViewModels.Products
             {
                 // With all three valid this is "\r\n\r\n", which IsNullOrWhiteSpace counts as no
                 // error.
-                string[] toErrors = { this["Name"], this["Price"], this["VatRate"] };
-                return string.Join("\r\n", toErrors);
+                string[] errors = { this["Name"], this["Price"], this["VatRate"] };
+                return string.Join("\r\n", errors);
             }
         }
 
